@@ -142,9 +142,6 @@ public class PlayerScript : MonoBehaviour
 				KingSword.SetActive (false);
 				Axe.SetActive (false);
 			} else {
-				// Stepping here and then recursing skips one extra state: with ninja false the
-				// recursion steps past Axe and checks KnightSword next.
-				weaponState++;
 				SelectNextWeapon ();
 			}
 		} else if (weaponState == WeaponState.Axe) {
@@ -161,7 +158,6 @@ public class PlayerScript : MonoBehaviour
 				KingSword.SetActive (false);
 				Axe.SetActive (true);
 			} else {
-				weaponState++;
 				SelectNextWeapon ();
 			}
 		} else if (weaponState == WeaponState.KnightSword) {
@@ -178,7 +174,6 @@ public class PlayerScript : MonoBehaviour
 				KingSword.SetActive (false);
 				Axe.SetActive (false);
 			} else {
-				weaponState++;
 				SelectNextWeapon ();
 			}
 		} else if (weaponState == WeaponState.KingSword) {
@@ -221,9 +216,7 @@ public class PlayerScript : MonoBehaviour
 				KnifeButton.SetActive (true);
 				bladeButton.SetActive (false);
 			} else {
-				// With knife unowned this moves to blade, and the recursive call wraps back to
-				// knife, so blade is never checked on this path.
-				throweapon++;
+				// With knife unowned the recursive call steps on to blade.
 				SelectThrowingWeapon ();
 			}
 		} else if (throweapon == ThrowingWeapon.blade) {
@@ -400,8 +393,8 @@ public class PlayerScript : MonoBehaviour
 	#region Melee Code
 
 	/// <summary>
-	/// Both enemy and player y angles are in 0 to 360, so the check compares facing within 90
-	/// degrees and does not wrap. Facing the same way as the enemy gives the knockout from behind;
+	/// Compares the signed difference of the enemy's and the player's y angles, so 350 and 10 are 20
+	/// apart. Facing the same way as the enemy within 90 degrees gives the knockout from behind;
 	/// otherwise the counter knockout is used.
 	/// </summary>
 	public void SpecialAttack()
@@ -409,7 +402,7 @@ public class PlayerScript : MonoBehaviour
         if ((vtdc.currentHealth > 0) && saz.currentTarget)
         {
             gameObject.transform.LookAt(saz.currentTarget.transform);
-            if ((saz.currentTarget.transform.localEulerAngles.y <= (transform.localEulerAngles.y + 90)) && (saz.currentTarget.transform.localEulerAngles.y >= (transform.localEulerAngles.y - 90)))
+            if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, saz.currentTarget.transform.localEulerAngles.y)) <= 90)
             {
                 KnockOutAttackStart();
             }

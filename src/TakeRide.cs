@@ -22,7 +22,7 @@ public class TakeRide : MonoBehaviour {
 	/// Fades out, waits, fades back, then swaps the walking player and camera for the ride placed
 	/// at horseidl.
 	/// </summary>
-	public IEnumerator rideStart(int delay)
+	public IEnumerator rideStart(float delay)
 	{
 		gm.uicontroller.FadePanel.GetComponent<EasyTween> ().OpenCloseObjectAnimation ();
 		yield return new WaitForSeconds (delay);

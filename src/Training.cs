@@ -13,8 +13,8 @@ public class Training : MonoBehaviour {
 	public TriggerEvents ThisObjecthit ;
 	public bool hitobj= true;
 	/// <summary>
-	/// Each hit subtracts damage while hitobj is set. Health must drop below zero, not just reach
-	/// it, to finish the dummy; later hits are ignored.
+	/// Each hit subtracts damage while hitobj is set. Health at zero or below finishes the dummy;
+	/// later hits are ignored.
 	/// </summary>
 	public void Customhealth()
 	{
@@ -23,7 +23,7 @@ public class Training : MonoBehaviour {
 			hm.health -= damage;
 			if (punching == true)			
 				StartCoroutine (Punch (2, .05f, this.transform.forward));
-			if (hm.health <0) {
+			if (hm.health <= 0) {
 				hitobj = false;
 				// Sword dummies spin, then disappear one second later.
 				if (sword == true) {

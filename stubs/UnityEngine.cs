@@ -181,7 +181,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string name) => children.FirstOrDefault(c => c.gameObject.name == name);
-		public Transform Find(string name) => FindChild(name);
 	}
 
 	public struct Vector3

@@ -246,18 +246,17 @@ public class CombatTests : Scene
 		ps.meleeAttackAudios = new[] { Level.Clip(0.5f) };
 		Host.Step(0.02f);
 
-		ps.SpecialMeleeAttack();
-		Host.Step(0.02f);
-		Assert.True(Plays(ps, "SwordAttackA"));
-		ps.SpecialMeleeAttack();
-		Host.Step(0.02f);
-		Assert.True(Plays(ps, "SwordAttackA"));
-		ps.Melee1Start();
-		Host.Step(0.02f);
-		Assert.True(Plays(ps, "SwordAttackB"));
-		ps.Melee1Start();
-		Host.Step(0.02f);
-		Assert.True(Plays(ps, "SwordAttackC"));
+		void Press(System.Action press, string state)
+		{
+			press();
+			Host.Step(0.02f);
+			Assert.True(Plays(ps, state));
+		}
+
+		Press(ps.SpecialMeleeAttack, "SwordAttackA");
+		Press(ps.SpecialMeleeAttack, "SwordAttackA");
+		Press(ps.Melee1Start, "SwordAttackB");
+		Press(ps.Melee1Start, "SwordAttackC");
 		ps.SetMeleeHittingTrue();
 		ps.SwordAttackSound();
 		Assert.True(ps.meleeHitting);
@@ -270,20 +269,14 @@ public class CombatTests : Scene
 		Assert.True(ps.vtdc.receiveLeftStickInput);
 		Assert.True(Plays(ps, "Free Movement"));
 
-		ps.MeleeSwordStart();
-		Host.Step(0.02f);
-		ps.MeleeSwordStart();
-		Host.Step(0.02f);
-		ps.MeleeSwordStart();
-		Host.Step(0.02f);
-		Assert.True(Plays(ps, "AttackC"));
+		Press(ps.MeleeSwordStart, "AttackA");
+		Press(ps.MeleeSwordStart, "AttackB");
+		Press(ps.MeleeSwordStart, "AttackC");
 		Host.Run(4);
 
 		ps.inDynamicAction = true;
-		ps.Melee1Start();
-		Host.Step(0.02f);
+		Press(ps.Melee1Start, "Free Movement");
 		Assert.False(ps.isAttacking);
-		Assert.True(Plays(ps, "Free Movement"));
 	}
 
 	[Fact]

@@ -117,6 +117,14 @@ public class MenuTests : Scene
 		Assert.Equal(1, falls);
 	}
 
+	static GameObject Zone()
+	{
+		GameObject zone = new GameObject("Zone");
+		zone.transform.position = new Vector3(0, 0, 5);
+		zone.AddComponent<Collider>().isTrigger = true;
+		return zone;
+	}
+
 	static GameObject PointUI(string[] lines, TriggerActionScript_Old typed)
 	{
 		GameObject ui = new GameObject("PointUI");
@@ -137,9 +145,7 @@ public class MenuTests : Scene
 	public void TriggerActionsToggleTheirObjectsAndTheTutorialLines()
 	{
 		PlayerScript ps = Level.Player(gm);
-		GameObject zone = new GameObject("Zone");
-		zone.transform.position = new Vector3(0, 0, 5);
-		zone.AddComponent<Collider>().isTrigger = true;
+		GameObject zone = Zone();
 		TriggerActionScript actions = zone.AddComponent<TriggerActionScript>();
 		actions.gameManager = gm;
 		actions.activatorTags.Add("Player");
@@ -181,9 +187,7 @@ public class MenuTests : Scene
 	public void TriggerEventsFireAndTheTutorialLinesAreTyped()
 	{
 		PlayerScript ps = Level.Player(gm);
-		GameObject zone = new GameObject("Zone");
-		zone.transform.position = new Vector3(0, 0, 5);
-		zone.AddComponent<Collider>().isTrigger = true;
+		GameObject zone = Zone();
 		zone.AddComponent<AudioSource>().clip = Level.Clip(1);
 		TriggerActionScript_Old events = zone.AddComponent<TriggerActionScript_Old>();
 		events.activatorTags.Add("Player");

@@ -198,7 +198,7 @@ public class PlayerScript : MonoBehaviour
 
 	/// <summary>
 	/// Cycles knife and blade, skipping an option whose flag is false. If neither knife nor blade
-	/// is true, the calls recurse without end.
+	/// is true, it stops on blade and changes neither button.
 	/// </summary>
 	public void SelectThrowingWeapon()
 	{
@@ -226,7 +226,7 @@ public class PlayerScript : MonoBehaviour
 			if (blade) {
 				bladeButton.SetActive (true);
 				KnifeButton.SetActive (false);
-			} else {
+			} else if (knife) {
 				SelectThrowingWeapon ();
 			}
 		}

@@ -87,9 +87,11 @@ public class CombatTests : Scene
 	}
 
 	[Fact]
-	public void SelectThrowingWeaponSkipsAnUnownedKnife()
+	public void SelectThrowingWeaponSkipsUnownedWeapons()
 	{
 		PlayerScript ps = Armed();
+		ps.SelectThrowingWeapon();
+		Assert.Equal(PlayerScript.ThrowingWeapon.blade, ps.throweapon);
 		ps.blade = true;
 		ps.throweapon = PlayerScript.ThrowingWeapon.blade;
 

@@ -55,8 +55,8 @@ public class SpecialAttackZoneScript : MonoBehaviour
 			Special_button.interactable = false;
 		}
 
-        // While the player is in a dynamic action, leaving does not hide the action button.
-        if (col.gameObject.name.Contains("D_") && interactionType == InteractionType.allowPick &&  !Player_parent.GetComponent<PlayerScript>().inDynamicAction)
+        // Only the offered D_ object hides the action button, and not while the player is in a dynamic action.
+        if (col.gameObject == currentTarget_Dynamic && interactionType == InteractionType.allowPick &&  !Player_parent.GetComponent<PlayerScript>().inDynamicAction)
         {
             Action_button.gameObject.SetActive(false);
             interactionType = InteractionType.None;

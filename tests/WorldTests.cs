@@ -60,6 +60,12 @@ public class WorldTests : Scene
 		Host.Step(0.02f);
 		Assert.True(ps.saz.Action_button.gameObject.activeSelf);
 		Assert.Same(crate, ps.saz.currentTarget_Dynamic);
+		GameObject box = Thing("D_Box", "Untagged", new Vector3(0, 0, 1.8f));
+		Host.Step(0.02f);
+		box.transform.position = new Vector3(0, 0, 50);
+		Host.Step(0.02f);
+		Assert.True(ps.saz.Action_button.gameObject.activeSelf);
+		Assert.Same(crate, ps.saz.currentTarget_Dynamic);
 		crate.transform.position = new Vector3(0, 0, 5);
 		Host.Step(0.02f);
 		Assert.False(ps.saz.Action_button.gameObject.activeSelf);

@@ -12,6 +12,8 @@ public class Training : MonoBehaviour {
 	[SerializeField]
 	public TriggerEvents ThisObjecthit ;
 	public bool hitobj= true;
+	private int punches;
+	private Vector3 orgPos;
 	/// <summary>
 	/// Each hit subtracts damage while hitobj is set. Health at zero or below finishes the dummy;
 	/// later hits are ignored.
@@ -41,21 +43,24 @@ public class Training : MonoBehaviour {
 	{
 		float timer = 0;
 
-		Vector3 orgPos = transform.position;
+		// Overlapping punches share the position held before the first.
+		if (punches++ == 0)
+			orgPos = transform.position;
 
 		direction.Normalize();
 
 		while(timer <= time)
 		{
-			// The offset is half a sine cycle plus 0.3: 0.3 at the start, 1.3 at time/2, back to
-			// 0.3, then it snaps to orgPos.
-			transform.position = orgPos + (  ( Mathf.Sin(timer/time * 3.1415927f) + 0.3f ) * direction);
+			// The offset is (half a sine cycle + 0.3) * distance: 0.3 * distance at the start, 1.3 *
+			// distance at time/2, back to 0.3 * distance, then it snaps to orgPos.
+			transform.position = orgPos + (  ( Mathf.Sin(timer/time * 3.1415927f) + 0.3f ) * distance * direction);
 
 			yield return null;
 
 			timer += Time.deltaTime;
 		}
-		transform.position = orgPos;
+		if (--punches == 0)
+			transform.position = orgPos;
 	}
 
 

@@ -90,7 +90,7 @@ public class MenuTests : Scene
 	{
 		Training dummy = new GameObject("Dummy").AddComponent<Training>();
 		dummy.hm = dummy.gameObject.AddComponent<HealthManager>();
-		dummy.hm.health = 20;
+		dummy.hm.health = 30;
 		dummy.damage = 10;
 		dummy.punching = dummy.sword = true;
 		dummy.gameObject.AddComponent<TweenRotation>().enabled = false;
@@ -100,8 +100,9 @@ public class MenuTests : Scene
 
 		dummy.Customhealth();
 		Host.Run(1);
-		Assert.Equal(1.3f, dummy.transform.position.z, 1);
-		Host.Run(1.1f);
+		Assert.Equal(0.065f, dummy.transform.position.z, 3);
+		dummy.Customhealth();
+		Host.Run(2.1f);
 		Assert.Equal(0, dummy.transform.position.z);
 		Assert.Equal(0, falls);
 

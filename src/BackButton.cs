@@ -64,7 +64,9 @@ public class BackButton : MonoBehaviour
         this.PanelBg.GetComponent<EasyTween>().OpenCloseObjectAnimation();
         // Must be realtime: timeScale is still 0, so a scaled wait would never finish.
         yield return new WaitForSecondsRealtime(1f);
-        Time.timeScale = 1f;
+        // A panel reopened during the wait keeps the game paused.
+        if (!this.PanelShowed)
+            Time.timeScale = 1f;
     }
     IEnumerator ExitButtonAd()
     {

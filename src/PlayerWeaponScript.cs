@@ -59,24 +59,24 @@ public class PlayerWeaponScript : MonoBehaviour {
 
 	public void ThrowBladeAttack()
 	{
-		GameObject bladeObj = Instantiate(bladeMesh, fireRaycastOrigin.transform.position, fireRaycastOrigin.transform.rotation) as GameObject;
+		GameObject bladeObj = Instantiate(bladeMesh, fireRaycastOrigin.position, fireRaycastOrigin.rotation);
 		// Thrown objects get a fixed forward speed of 20 units per second from the origin's
 		// facing.
 		bladeObj.GetComponent<Rigidbody> ().velocity = bladeObj.transform.forward * 20f;
 		if (slowmoa_active) {
 			// The slow motion camera follows the thrown object, and GameManager's Slowmofalse
 			// coroutine is started with argument 4.
-			gm.slowmoCamera.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().target = bladeObj.gameObject.transform;
+			gm.slowmoCamera.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().target = bladeObj.transform;
 			gm.SlowMoActive ();
 			gm.StartCoroutine ("Slowmofalse", 4);
 		}
 	}
 	public void ThrowKniveAttack()
 	{
-		GameObject knifeObj = Instantiate(knifMesh, fireRaycastOrigin.transform.position, fireRaycastOrigin.transform.rotation) as GameObject;
+		GameObject knifeObj = Instantiate(knifMesh, fireRaycastOrigin.position, fireRaycastOrigin.rotation);
 		knifeObj.GetComponent<Rigidbody> ().velocity = knifeObj.transform.forward * 20f;
 		if (slowmoa_active) {
-			gm.slowmoCamera.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().target = knifeObj.gameObject.transform;
+			gm.slowmoCamera.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().target = knifeObj.transform;
 			gm.SlowMoActive ();
 			gm.StartCoroutine ("Slowmofalse", 4);
 		}

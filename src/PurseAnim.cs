@@ -30,7 +30,7 @@ public class PurseAnim : MonoBehaviour {
 			yield return new WaitForSeconds (6.0f);
 			GetComponent<Animator> ().Play (animator);
 			Instantiate (bloodParticle, new Vector3 (this.transform.position.x + 0.007f, this.transform.position.y + 1.37f, this.transform.position.z - 0.13f), Quaternion.identity);
-			GameObject bult = Instantiate (BloodPNG, this.gameObject.transform.position, Quaternion.identity) as GameObject;
+			Instantiate (BloodPNG, this.gameObject.transform.position, Quaternion.identity);
 		}
 
 	}

@@ -26,7 +26,7 @@ public class TrafficPool : MonoBehaviour {
 		// A.
 		for( int i = 0; i < amountToPool; i++ ) 
 		{
-			GameObject obj = ( GameObject ) Instantiate( objectsToPool[temp], transform.position, transform.rotation);
+			GameObject obj = Instantiate( objectsToPool[temp], transform.position, transform.rotation);
 			temp++;
 			if (temp >= objectsToPool.Length) 
 			{

@@ -53,7 +53,7 @@ public class Training : MonoBehaviour {
 		{
 			// The offset is (half a sine cycle + 0.3) * distance: 0.3 * distance at the start, 1.3 *
 			// distance at time/2, back to 0.3 * distance, then it snaps to orgPos.
-			transform.position = orgPos + (  ( Mathf.Sin(timer/time * 3.1415927f) + 0.3f ) * distance * direction);
+			transform.position = orgPos + (  ( Mathf.Sin(timer/time * Mathf.PI) + 0.3f ) * distance * direction);
 
 			yield return null;
 

@@ -270,7 +270,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
+		public const float PI = (float)Math.PI, Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);

@@ -10,7 +10,7 @@ public class TrafficPool : MonoBehaviour {
 
 	public GameObject poolStartPos;
 
-	int temp;
+	int prefabIndex;
 
 	void Awake ()
 	{
@@ -26,11 +26,11 @@ public class TrafficPool : MonoBehaviour {
 		// A.
 		for( int i = 0; i < amountToPool; i++ ) 
 		{
-			GameObject obj = Instantiate( objectsToPool[temp], transform.position, transform.rotation);
-			temp++;
-			if (temp >= objectsToPool.Length) 
+			GameObject obj = Instantiate( objectsToPool[prefabIndex], transform.position, transform.rotation);
+			prefabIndex++;
+			if (prefabIndex >= objectsToPool.Length) 
 			{
-				temp = 0;
+				prefabIndex = 0;
 			}
 			obj.transform.parent = transform;
 			obj.SetActive(false);
@@ -56,12 +56,12 @@ public class TrafficPool : MonoBehaviour {
 
 	public void Shoot ( float moveDelta, float lanePosition )
 	{
-		GameObject pooledBullet =  GetPooledObject();
+		GameObject pooledTrack =  GetPooledObject();
 
-		if (pooledBullet != null)
+		if (pooledTrack != null)
 		{
-			pooledBullet.transform.localPosition = new Vector3 (lanePosition, poolStartPos.transform.position.y, moveDelta);
-			pooledBullet.SetActive(true);
+			pooledTrack.transform.localPosition = new Vector3 (lanePosition, poolStartPos.transform.position.y, moveDelta);
+			pooledTrack.SetActive(true);
 		}
 	}
 
@@ -69,13 +69,13 @@ public class TrafficPool : MonoBehaviour {
 	{
 		for (int i = 0; i < 6; i++) {
 			
-			GameObject pooledBullet =  GetPooledObject();	
+			GameObject pooledTrack =  GetPooledObject();	
 
-			if (pooledBullet != null)
+			if (pooledTrack != null)
 			{
 				// Moves six tracks apart along world x by 50, 100, up to 300 from where they sit.
-				pooledBullet.transform.position = new Vector3(pooledBullet.transform.position.x + ( (i + 1) * 50), pooledBullet.transform.position.y, pooledBullet.transform.position.z);
-				pooledBullet.SetActive(true);				
+				pooledTrack.transform.position = new Vector3(pooledTrack.transform.position.x + ( (i + 1) * 50), pooledTrack.transform.position.y, pooledTrack.transform.position.z);
+				pooledTrack.SetActive(true);				
 			}
 		}
 	}

@@ -1,11 +1,10 @@
-public class EnableMe : UnityEngine.MonoBehaviour
+using System.Collections;
+using UnityEngine;
+
+public class EnableMe : MonoBehaviour
 {
     public bool destroy;
     public float time;
-
-    public EnableMe()
-    {
-    }
 
     private void Start()
     {
@@ -14,20 +13,20 @@ public class EnableMe : UnityEngine.MonoBehaviour
     private void OnEnable()
     {
         // Restarts on every enable; deactivating the object cancels the pending wait.
-        this.StartCoroutine(this.Enable());
+        StartCoroutine(Enable());
     }
 
     private void Update()
     {
     }
 
-    private System.Collections.IEnumerator Enable()
+    private IEnumerator Enable()
     {
         // Counts scaled time, so it pauses while timeScale is zero.
-        yield return new UnityEngine.WaitForSeconds(time);
+        yield return new WaitForSeconds(time);
         if (destroy)
         {
-            UnityEngine.Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
         else
         {
